@@ -136,15 +136,22 @@ namespace GIMS_client
             if (!Directory.Exists(strWorkingDir))
             {
                 DirectoryInfo di = Directory.CreateDirectory(strWorkingDir);
-                DirectorySecurity acl = di.GetAccessControl();
+                try
+                {
+                    DirectorySecurity acl = di.GetAccessControl();
 
-                string usern = System.Environment.UserName;
+                    string usern = System.Environment.UserName;
 
-                FileSystemAccessRule rule = new FileSystemAccessRule(usern
-                    , FileSystemRights.ReadData | FileSystemRights.WriteData | FileSystemRights.AppendData | FileSystemRights.ReadExtendedAttributes | FileSystemRights.WriteExtendedAttributes | FileSystemRights.ReadAttributes | FileSystemRights.WriteAttributes | FileSystemRights.ReadPermissions , AccessControlType.Allow);
+                    FileSystemAccessRule rule = new FileSystemAccessRule(usern
+                        , FileSystemRights.ReadData | FileSystemRights.WriteData | FileSystemRights.AppendData | FileSystemRights.ReadExtendedAttributes | FileSystemRights.WriteExtendedAttributes | FileSystemRights.ReadAttributes | FileSystemRights.WriteAttributes | FileSystemRights.ReadPermissions , AccessControlType.Allow);
 
-                acl.AddAccessRule(rule);
-                di.SetAccessControl(acl);
+                    acl.AddAccessRule(rule);
+                    di.SetAccessControl(acl);
+                }
+                catch (PlatformNotSupportedException)
+                {
+                    // Mono has no Windows ACLs; the folder keeps the owner's permissions there.
+                }
 
             }
 
@@ -506,7 +513,7 @@ namespace GIMS_client
                         br.Close();
                         fi = null;
 
-                        Bitmap bitmap = new Bitmap(file);
+                        Bitmap bitmap = new Bitmap(new MemoryStream(buffer));
                         LCDPixelRange r = default(LCDPixelRange);
                         r.X = 0;
                         r.Y = 0;
