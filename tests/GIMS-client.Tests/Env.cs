@@ -10,7 +10,6 @@ using System.Reflection;
 using System.Security.Cryptography;
 using System.Threading;
 using System.Windows.Forms;
-using GIMS_client;
 using Interlink.ePad.ePadVision;
 using Ionic.Zip;
 using Microsoft.Win32;

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
-using GIMS_client;
 using Xunit;
 
 namespace GIMS_client.Tests
