@@ -67,6 +67,7 @@ namespace GIMS_client.Tests
     {
         protected static readonly string WorkingDir = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\GIMS-client";
         protected static readonly string Pad = ePadVision.Folder;
+        protected static readonly string[] Days = { "Sun", "Mon", "Tue", "Wed", "Thu", "Fri", "Sat" };
         protected readonly FtpServer Ftp;
 
         protected Env(FtpServer ftp)
@@ -104,7 +105,7 @@ namespace GIMS_client.Tests
         /// <summary>Serves GIMS.conf; days is the list of set day attributes ("Daily", "Sun".."Sat").</summary>
         protected void ServeConf(int hour, int minute, string destination, params string[] days)
         {
-            string schedule = string.Join(" ", new[] { "Daily", "Sun", "Mon", "Tue", "Wed", "Thu", "Fri", "Sat" }
+            string schedule = string.Join(" ", new[] { "Daily" }.Concat(Days)
                 .Select(d => string.Format("{0}=\"{1}\"", d, days.Contains(d) ? 1 : 0)));
             File.WriteAllText(Path.Combine(Ftp.Root, "GIMS.conf"), string.Format(
                 "<?xml version=\"1.0\"?>\n<GIMS>\n  <Schedule {0} />\n  <Operation Hour=\"{1}\" Minute=\"{2}\" />\n  <Folder Destination=\"{3}\" />\n</GIMS>\n",

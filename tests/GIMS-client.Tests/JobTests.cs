@@ -203,27 +203,21 @@ namespace GIMS_client.Tests
             using (MainClient mc = new MainClient())
             {
                 mc.init();
-                OnDialog(dlg =>
-                {
-                    Control<CheckBox>(dlg, "chkDaily").Checked = false;
-                    Control<CheckBox>(dlg, "chkTue").Checked = true;
-                    Control<NumericUpDown>(dlg, "numHour").Value = 23;
-                    Control<NumericUpDown>(dlg, "numMinute").Value = 59;
-                    Press(dlg, "btnCancel");
-                });
-                Menu(mc, 3).PerformClick();
-                Assert.Equal(new object[] { 1, 0, 7, 45 }, new[] { "Daily", "Tue", "Hour", "Minute" }.Select(Reg));
-
                 bool shownDaily = false;
-                OnDialog(dlg =>
+                Action<string> editAndPress = button => OnDialog(dlg =>
                 {
                     shownDaily = Control<CheckBox>(dlg, "chkDaily").Checked;
                     Control<CheckBox>(dlg, "chkDaily").Checked = false;
                     Control<CheckBox>(dlg, "chkTue").Checked = true;
                     Control<NumericUpDown>(dlg, "numHour").Value = 23;
                     Control<NumericUpDown>(dlg, "numMinute").Value = 59;
-                    Press(dlg, "btnOK");
+                    Press(dlg, button);
                 });
+                editAndPress("btnCancel");
+                Menu(mc, 3).PerformClick();
+                Assert.Equal(new object[] { 1, 0, 7, 45 }, new[] { "Daily", "Tue", "Hour", "Minute" }.Select(Reg));
+
+                editAndPress("btnOK");
                 Menu(mc, 3).PerformClick();
                 Assert.True(shownDaily);
             }
@@ -242,7 +236,7 @@ namespace GIMS_client.Tests
             DateTime at = DateTime.Now.AddSeconds(75);
             at = at.Date.AddHours(at.Hour).AddMinutes(at.Minute);
             Login();
-            ServeConf(at.Hour, at.Minute, "x", new[] { "Sun", "Mon", "Tue", "Wed", "Thu", "Fri", "Sat" }[(int)at.DayOfWeek]);
+            ServeConf(at.Hour, at.Minute, "x", Days[(int)at.DayOfWeek]);
             ServeZip("GIMS_ScreenSaver.zip", new Size(40, 30));
             ServeZip("GIMS_BackGround.zip", new Size(40, 30));
             using (MainClient mc = new MainClient())
@@ -258,7 +252,7 @@ namespace GIMS_client.Tests
         [Fact]
         public void TimerEventDownloadsOnlyWhenDailyOrTodayIsSet()
         {
-            string otherDay = new[] { "Sun", "Mon", "Tue", "Wed", "Thu", "Fri", "Sat" }[((int)DateTime.Now.DayOfWeek + 1) % 7];
+            string otherDay = Days[((int)DateTime.Now.DayOfWeek + 1) % 7];
             Login();
             ServeConf(7, 45, "x", otherDay);
             ServeZip("GIMS_ScreenSaver.zip", new Size(40, 30));
