@@ -14,7 +14,7 @@ namespace GIMS_client
         [STAThread]
         static void Main(string[] args)
         {
-            Mutex m = new System.Threading.Mutex(true, "gimsclient");
+            Mutex m = new System.Threading.Mutex(false, "gimsclient");
 
             if (args.Length > 0)
             {
@@ -23,7 +23,7 @@ namespace GIMS_client
                     while (WaitHandle.WaitAny(new WaitHandle[] { m }, TimeSpan.FromSeconds(15), true) == WaitHandle.WaitTimeout)
                     {
                     }
-                    
+                    m.ReleaseMutex();
                 }
             }
 

@@ -2,6 +2,8 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Xunit;
@@ -83,18 +85,31 @@ namespace GIMS_client.Tests
         }
 
         [Fact]
-        public void FirstStartCancelledEndsWithoutWriting()
+        public void FirstStartCancelledEndsWithoutWritingAndFreesTheInstance()
         {
             OnDialog(login =>
             {
                 Control<TextBox>(login, "txtUserName").Text = "gims";
                 Press(login, "btnCancel");
             });
-            using (MainClient mc = new MainClient())
-            {
-                Assert.False(mc.init());
-            }
+            typeof(MainClient).Assembly.GetType("GIMS_client.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { new[] { "restart" } });
             Assert.Null(Reg("UserName"));
+            bool free = false;
+            Thread next = new Thread(() =>
+            {
+                using (Mutex m = new Mutex(false, "gimsclient"))
+                {
+                    free = m.WaitOne(0);
+                    if (free)
+                    {
+                        m.ReleaseMutex();
+                    }
+                }
+            });
+            next.Start();
+            next.Join();
+            Assert.True(free);
         }
 
         [Fact]
