@@ -940,6 +940,7 @@ namespace GIMS_client
 
                 if (downConfig == true)
                 {
+                    if (TickTimer != null) TickTimer.Stop();
                     TickTimer = new ScheduleTimer();
 
                     string timestr = string.Format("{0}:{1}", this.acthour, this.actminute);

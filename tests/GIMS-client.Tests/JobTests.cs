@@ -246,7 +246,7 @@ namespace GIMS_client.Tests
         }
 
         [Fact]
-        public void DailyTimerDownloadsBothImageSetsOnASetDay()
+        public void DailyTimerDownloadsBothImageSetsOnASetDayAtTheLastTimeGiven()
         {
             DateTime at = DateTime.Now.AddSeconds(75);
             at = at.Date.AddHours(at.Hour).AddMinutes(at.Minute);
@@ -257,6 +257,9 @@ namespace GIMS_client.Tests
             using (MainClient mc = new MainClient())
             {
                 mc.init();
+                at = at.AddMinutes(1);
+                ServeConf(at.Hour, at.Minute, "x", Days[(int)at.DayOfWeek]);
+                Menu(mc, 8).PerformClick();
                 PumpUntil(() => File.Exists(Path.Combine(Pad, "Background.img")), (int)(at - DateTime.Now).TotalSeconds + 20);
                 Assert.True(DateTime.Now >= at);
             }
