@@ -8,10 +8,13 @@ using WinFTP.Library;
 namespace GIMS_client
 {
     /// <summary>
-    /// Downloads one file from the FTP server in the background; the event is set only when the file has arrived.
+    /// Downloads one file from the FTP server in the background; the event is set when the download ends,
+    /// and Completed tells whether the file has arrived.
     /// </summary>
     class CDownload
     {
+        public bool Completed;
+
         public CDownload(string fileName, string remoteDir, string localPath, FTPclient ftp, AutoResetEvent doneEvent)
         {
             Thread worker = new Thread(() =>
@@ -19,12 +22,13 @@ namespace GIMS_client
                 try
                 {
                     ftp.Download(remoteDir + fileName, localPath);
-                    doneEvent.Set();
+                    Completed = true;
                 }
                 catch (Exception e)
                 {
                     Debug.WriteLine(string.Format("download {0} got error {1}", fileName, e.Message));
                 }
+                doneEvent.Set();
             });
             worker.IsBackground = true;
             worker.Start();

@@ -244,7 +244,7 @@ namespace GIMS_client
 
             CDownload download = new CDownload(targetFileName, objFtp.CurrentDirectory, strLocalPath + "\\" + targetFileName, objFtp, this.dwEvent);
                 
-            bool ret = dwEvent.WaitOne(3000);
+            bool ret = dwEvent.WaitOne() && download.Completed;
             if (!ret )
             {
                 string logmsg = string.Format("download {0} failed", targetFileName);
@@ -295,7 +295,7 @@ namespace GIMS_client
             String strLocalPath = GetWorkingFolder();
             destfile = strLocalPath + "\\" + targetFileName;
             CDownload download = new CDownload(targetFileName, objFtp.CurrentDirectory, destfile, objFtp , this.dwEvent);
-            bool ret = this.dwEvent.WaitOne(3000);
+            bool ret = this.dwEvent.WaitOne() && download.Completed;
             if (!ret)
             {
                 string logmsg = string.Format("download {0} failed", targetFileName);
@@ -319,7 +319,7 @@ namespace GIMS_client
            destfile = strLocalPath + "\\" + targetFileName;
            CDownload download = new CDownload(targetFileName, objFtp.CurrentDirectory, destfile, objFtp, this.dwEvent);
            
-           bool ret = dwEvent.WaitOne(3000);
+           bool ret = dwEvent.WaitOne() && download.Completed;
            if (!ret)
            { 
                string logmsg = string.Format("download {0} failed", targetFileName);

@@ -56,6 +56,17 @@ namespace GIMS_client.Tests
             throw new InvalidOperationException("pyftpdlib did not start");
         }
 
+        /// <summary>Holds the server still for the given time, so that a download started now takes at least that long.</summary>
+        public void Pause(int seconds)
+        {
+            Process.Start("kill", "-STOP " + server.Id).WaitForExit();
+            new Thread(() =>
+            {
+                Thread.Sleep(seconds * 1000);
+                Process.Start("kill", "-CONT " + server.Id).WaitForExit();
+            }).Start();
+        }
+
         public void Dispose()
         {
             server.Kill();

@@ -171,6 +171,7 @@ namespace GIMS_client.Tests
             using (MainClient mc = new MainClient())
             {
                 mc.init();
+                Ftp.Pause(4);
                 ClickAndWait(mc, 1);
                 Assert.Equal(new[] { "0.img", "1.img" }, Directory.GetFiles(screenSaver).Select(Path.GetFileName).OrderBy(f => f));
                 Assert.Equal(sum, Reg("SSFile"));
