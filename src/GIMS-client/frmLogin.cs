@@ -1,11 +1,14 @@
 using System;
+using System.Security.Cryptography;
+using System.Text;
 using System.Windows.Forms;
 using Microsoft.Win32;
 
 namespace GIMS_client
 {
     /// <summary>
-    /// Asks for the FTP user name, password and host name, and stores them under MainClient.RegKeystr on OK.
+    /// Asks for the FTP user name, password and host name, and stores them under MainClient.RegKeystr on OK,
+    /// the password encrypted for the current user (DPAPI).
     /// </summary>
     public partial class frmLogin : Form
     {
@@ -17,7 +20,7 @@ namespace GIMS_client
             if (null != regkey)
             {
                 txtUserName.Text = (string)regkey.GetValue("UserName");
-                txtPassword.Text = (string)regkey.GetValue("Password");
+                txtPassword.Text = Encoding.UTF8.GetString(ProtectedData.Unprotect((byte[])regkey.GetValue("Password"), null, DataProtectionScope.CurrentUser));
                 txtHostName.Text = (string)regkey.GetValue("HostName");
                 regkey.Close();
             }
@@ -27,7 +30,7 @@ namespace GIMS_client
         {
             RegistryKey regkey = Registry.CurrentUser.CreateSubKey(MainClient.RegKeystr);
             regkey.SetValue("UserName", txtUserName.Text);
-            regkey.SetValue("Password", txtPassword.Text);
+            regkey.SetValue("Password", ProtectedData.Protect(Encoding.UTF8.GetBytes(txtPassword.Text), null, DataProtectionScope.CurrentUser));
             regkey.SetValue("HostName", txtHostName.Text);
             regkey.Close();
             this.DialogResult = DialogResult.OK;

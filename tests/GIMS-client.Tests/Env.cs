@@ -8,6 +8,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Security.Cryptography;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Interlink.ePad.ePadVision;
@@ -100,7 +101,7 @@ namespace GIMS_client.Tests
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(MainClient.RegKeystr))
             {
                 key.SetValue("UserName", "gims");
-                key.SetValue("Password", "secret");
+                key.SetValue("Password", ProtectedData.Protect(Encoding.UTF8.GetBytes("secret"), null, DataProtectionScope.CurrentUser));
                 key.SetValue("HostName", host ?? Ftp.Host);
             }
         }

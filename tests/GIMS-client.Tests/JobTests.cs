@@ -80,8 +80,8 @@ namespace GIMS_client.Tests
             {
                 Assert.True(mc.init());
             }
-            Assert.Equal(new object[] { "gims", "secret", Ftp.Host, 9, 5 },
-                new[] { "UserName", "Password", "HostName", "Hour", "Minute" }.Select(Reg));
+            Assert.Equal(new object[] { "gims", Ftp.Host, 9, 5 }, new[] { "UserName", "HostName", "Hour", "Minute" }.Select(Reg));
+            Assert.IsType<byte[]>(Reg("Password"));
         }
 
         [Fact]
