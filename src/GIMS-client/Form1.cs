@@ -891,6 +891,7 @@ namespace GIMS_client
                     {
                         MessageBox.Show(f.Message);
                     }
+                    if (TickTimer == null) TickTimer = new ScheduleTimer();
                     TickTimer.Stop();
                     TickTimer.ClearJobs();
                     string timestr;

@@ -212,10 +212,15 @@ namespace GIMS_client.Tests
         }
 
         [Fact]
-        public void NewDownloadTimeIsWrittenAndStored()
+        public void NewDownloadTimeIsWrittenAndStoredEvenWhenNoTimerRanAtStart()
         {
             Login();
             ServeConf(7, 45, "x", "Daily");
+            using (MainClient first = new MainClient())
+            {
+                first.init();
+            }
+            File.Delete(Path.Combine(Ftp.Root, "GIMS.conf"));
             using (MainClient mc = new MainClient())
             {
                 mc.init();
