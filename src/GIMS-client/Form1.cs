@@ -917,7 +917,7 @@ namespace GIMS_client
                 EventDlg evdlg = new EventDlg();
                 Queue<string> qs = null;
                 log.readlog(ref qs);
-                int n = log.logCount();
+                int n = qs.Count;
                 int i = n;
                 while (i > 0)
                 {

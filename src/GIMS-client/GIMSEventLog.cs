@@ -26,11 +26,6 @@ namespace GIMS_client
             qs = new Queue<string>(lines());
         }
 
-        public int logCount()
-        {
-            return lines().Length;
-        }
-
         private string[] lines()
         {
             lock (loglock)
