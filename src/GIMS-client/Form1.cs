@@ -14,8 +14,6 @@ using System.Diagnostics;
 using Schedule;
 using System.Collections.Generic;
 using System.Security.AccessControl;
-using System.Security.Cryptography;
-using System.Text;
 
 namespace GIMS_client
 {
@@ -63,7 +61,7 @@ namespace GIMS_client
                 if (null != regkey)
                 {
                     this.txtUserName = (string)regkey.GetValue("UserName");
-                    this.txtPassword = Encoding.UTF8.GetString(ProtectedData.Unprotect((byte[])regkey.GetValue("Password"), null, DataProtectionScope.CurrentUser));
+                    this.txtPassword = frmLogin.StoredPassword(regkey);
                     this.txtHostName = (string)regkey.GetValue("HostName");
                     regkey.Close();
                     log.writelog("GIMS-client: write user info into registry");
@@ -348,7 +346,7 @@ namespace GIMS_client
                     if (null != (regkey = Registry.CurrentUser.OpenSubKey(RegKeystr)))
                     {
                         this.txtUserName = (string)regkey.GetValue("UserName");
-                        this.txtPassword = Encoding.UTF8.GetString(ProtectedData.Unprotect((byte[])regkey.GetValue("Password"), null, DataProtectionScope.CurrentUser));
+                        this.txtPassword = frmLogin.StoredPassword(regkey);
                         this.txtHostName = (string)regkey.GetValue("HostName");
                         regkey.Close();
                         log.writelog("GIMS-client: login info been changed ");

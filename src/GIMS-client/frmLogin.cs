@@ -20,7 +20,7 @@ namespace GIMS_client
             if (null != regkey)
             {
                 txtUserName.Text = (string)regkey.GetValue("UserName");
-                txtPassword.Text = Encoding.UTF8.GetString(ProtectedData.Unprotect((byte[])regkey.GetValue("Password"), null, DataProtectionScope.CurrentUser));
+                txtPassword.Text = StoredPassword(regkey);
                 txtHostName.Text = (string)regkey.GetValue("HostName");
                 regkey.Close();
             }
@@ -34,6 +34,12 @@ namespace GIMS_client
             regkey.SetValue("HostName", txtHostName.Text);
             regkey.Close();
             this.DialogResult = DialogResult.OK;
+        }
+
+        /// <summary>The password stored under the key by OK, decrypted for the current user.</summary>
+        internal static string StoredPassword(RegistryKey regkey)
+        {
+            return Encoding.UTF8.GetString(ProtectedData.Unprotect((byte[])regkey.GetValue("Password"), null, DataProtectionScope.CurrentUser));
         }
     }
 }
