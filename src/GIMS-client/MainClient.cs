@@ -39,9 +39,9 @@ namespace GIMS_client
             fvi = FileVersionInfo.GetVersionInfo(asm.Location);
         }
 
-        public System.Boolean init()
+        public bool init()
         {
-            System.Boolean ret = true;
+            bool ret = true;
             DialogResult dr = DialogResult.OK;
             log.writelog("GIMS-client: start");
 
@@ -129,7 +129,6 @@ namespace GIMS_client
 
         private string GetWorkingFolder()
         {
-            System.Text.ASCIIEncoding asciiEncoding = new System.Text.ASCIIEncoding();
             strWorkingDir = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
             strWorkingDir += "\\GIMS-client";
 

@@ -14,7 +14,7 @@ namespace GIMS_client
         [STAThread]
         static void Main(string[] args)
         {
-            Mutex m = new System.Threading.Mutex(false, "gimsclient");
+            Mutex m = new Mutex(false, "gimsclient");
 
             if (args.Length > 0)
             {
